@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Link_ProStriker : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		this.gameObject.GetComponent<UIButtonSound>().volume = MyDefine.volumn;
+	}
+	void OnClick(){
+		// Opens the store page for this app in the browser or store app.
+		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.dallevex.professionalstriker3d");
+	}
+}
