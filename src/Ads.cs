@@ -1,9 +1,6 @@
-using BayatGames.SaveGameFree;
-using DG.Tweening;
 using Polymer;
 using UnityEngine;
 using UnityEngine.Monetization;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>

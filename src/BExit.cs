@@ -53,7 +53,7 @@ public class BExit : MonoBehaviour
 			GoogleMobileAdsDemoScript.instance.ShowOtherInterstitial();
 		}
         
-		MyAd.instance.OnHideAd();
+		Ads.instance.HideBanner();
         // The panel opens half a second later whether or not an ad appeared.
         yield return new WaitForSeconds(0.5f);
         Show();

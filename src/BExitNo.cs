@@ -13,6 +13,6 @@ public class BExitNo : MonoBehaviour
         // Removes the whole parent object, then brings back the banner hidden on opening.
         Destroy(gameObject.transform.parent.gameObject);
         MyDefine.isShowExitPanel = false;
-		MyAd.instance.OnShowAd();
+		Ads.instance.ShowBanner();
     }
 }

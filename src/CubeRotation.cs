@@ -1,15 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
 using System.IO;
 using UnityEngine.Video;
-using BayatGames.SaveGameFree;
 
 /// <summary>
 /// Persistent singleton that downloads, caches and shows the studio's own image and video
