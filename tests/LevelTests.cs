@@ -99,6 +99,8 @@ public class LevelTests : World
 		e.SendMessage("ApplyDamagePlayer", 500f);
 		Frames(0.1f);
 		Assert.Equal("100", Level.theScoreLabel.text);
+		var state = e.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
+		Assert.Contains(new[] { "standDie1", "standDie2", "standDie3" }, state.IsName);
 		var coin = s.panel.transform.Find("l1").GetComponent<UILabel>();
 		Assert.Equal(("+100$", Color.green), (coin.text, coin.color));
 		Assert.Equal(100, PlayerPrefs.GetInt("money"));

@@ -39,8 +39,6 @@ public abstract class World
 
 	protected static T Add<T>(string name, GameObject parent = null) where T : Component, new() => Make(name, parent).AddComponent<T>();
 
-	protected static UILabel Label(LevelScene s, string name) => s.panel.transform.Find(name).GetComponent<UILabel>();
-
 	/// <summary>Runs frames, killing every enemy that has started, until the win panel shows.</summary>
 	protected static int PlayKilling(LevelScene s, float seconds)
 	{
@@ -54,6 +52,15 @@ public abstract class World
 			seen.UnionWith(Enemies());
 		}
 		return seen.Count;
+	}
+
+	/// <summary>The ads object, kept across scenes, as the scenes hold it.</summary>
+	protected static GameObject AdsObject()
+	{
+		var ads = Make("Ads");
+		ads.AddComponent<Ads>();
+		ads.AddComponent<GoogleMobileAdsDemoScript>();
+		return ads;
 	}
 
 	/// <summary>What the action printed.</summary>
