@@ -1,6 +1,6 @@
-// Plays one level with the engine's part done here: frames of 1/30 s, the first click on the fire
-// button, the enemies' shoot animation events, and a bomb thrown at each enemy that has been
-// fighting for a few seconds. With --idle the player does nothing.
+// Plays one level with the engine's part done here: frames of 1/30 s, the enemies' shoot animation
+// events and, for the player, the first click on the fire button and a bomb thrown at each enemy
+// that has been fighting for a few seconds. With --idle the player does nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +30,7 @@ public static class Program
 		for (frame = 1; frame <= 5 * 60 * 30; frame++)
 		{
 			Engine.Frame(FrameTime);
-			if (!idle) Play(scene, frame, fighting, flying);
+			Play(scene, frame, idle, fighting, flying);
 			shown = scene.Shown("WinPanel") ?? scene.Shown("FailPanel");
 			if (frame % 30 == 0) Report(scene, frame);
 			// A win goes on until the seconds left are counted into the score.
@@ -40,16 +40,16 @@ public static class Program
 		Console.WriteLine(shown == null ? "No panel after " + frame / 30 + " s"
 			: shown.name.StartsWith("Win") ? "Win panel"
 			: "Fail panel: " + shown.transform.Find("Title").GetComponent<UILabel>().text);
-		Console.WriteLine("score " + Level.theScoreLabel.text);
+		Console.WriteLine("score " + Level.scoreInThisLevel);
 		string best = map == 1 ? "score" : map == 2 ? "scoreMapTwo" : map == 3 ? "scoreMapThree" : "scoreMapFour";
 		foreach (string key in new[] { best + nowLevel, "total" + map, "blockIDMap" + map, "money" })
-			Console.WriteLine(key + " = " + PlayerPrefs.GetInt(key, 0));
+			Console.WriteLine(key + " = " + PlayerPrefs.GetInt(key, key.StartsWith("blockIDMap") ? 1 : 0));
 		return 0;
 	}
 
-	static void Play(LevelScene scene, int frame, Dictionary<GameObject, float> fighting, List<(GameObject bomb, GameObject target)> flying)
+	static void Play(LevelScene scene, int frame, bool idle, Dictionary<GameObject, float> fighting, List<(GameObject bomb, GameObject target)> flying)
 	{
-		if (frame == 2) scene.fireButton.SendMessage("OnClick");
+		if (frame == 2 && !idle) scene.fireButton.SendMessage("OnClick");
 
 		// A bomb thrown last frame lands on its enemy.
 		foreach (var (bomb, target) in flying)
@@ -65,7 +65,7 @@ public static class Program
 				animator.SetBool("shoot", false);
 				enemy.SendMessage("ShootTrue");
 			}
-			if (!animator.GetBool("Beginning")) continue;
+			if (idle || !animator.GetBool("Beginning")) continue;
 			if (!fighting.ContainsKey(enemy)) fighting[enemy] = Time.time;
 			if (Time.time - fighting[enemy] < BombEvery) continue;
 			fighting[enemy] = Time.time;

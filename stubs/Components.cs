@@ -75,13 +75,11 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
-
-		/// <summary>A perspective projection onto Screen's pixels; z is the depth in front of the camera.</summary>
+		/// <summary>A perspective projection with a 60 degree field of view onto Screen's pixels; z is the depth in front of the camera.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float f = Screen.height / 2f / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+			float f = Screen.height / 2f / MathF.Tan(30f * Mathf.Deg2Rad);
 			return new Vector3(Screen.width / 2f + p.x * f / p.z, Screen.height / 2f + p.y * f / p.z, p.z);
 		}
 	}

@@ -359,6 +359,7 @@ namespace UnityEngine
 		internal static bool Send(GameObject g, string method, object arg, bool down)
 		{
 			bool found = false;
+			if (Root(g).prefab) return false;
 			foreach (var c in g.components.ToArray())
 			{
 				MethodInfo m = Method(c.GetType(), method);

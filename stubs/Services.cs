@@ -73,10 +73,7 @@ namespace UnityEngine
 		public static int width = 800, height = 480;
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-	}
+	public struct LayerMask { }
 
 	public static class Physics
 	{

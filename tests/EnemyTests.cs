@@ -103,7 +103,7 @@ public class EnemyTests : World
 		gun.SetDamage(7);
 		gun.SendMessage("Attack", true);
 		Assert.Equal((float)life, s.player.GetComponent<PlayerHealth>().health);
-		Assert.Equal(life, s.level.lifeLeft);
+		Assert.Equal(percent == 100 ? 0.93f : 0f, s.level.theSlider.sliderValue);
 	}
 
 	[Fact]

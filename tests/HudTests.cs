@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -89,14 +90,16 @@ public class HudTests : World
 	{
 		MyDefine.volumn = 0.3f;
 		var setting = Button<BSetting>("BSetting");
-		var links = new MonoBehaviour[] { Button<BMore>("BMore"), Button<Link_GunShootWar>("L1"), Button<Link_GunFireDefense>("L2"), Button<Link_ProStriker>("L3"), Button<BPrivacy>("BPrivacy") };
+		var links = new MonoBehaviour[] { Button<BMore>("BMore"), Button<BPrivacy>("BPrivacy") }.Concat(typeof(Level).Assembly.GetTypes()
+			.Where(t => t.Name.StartsWith("Link_"))
+			.Select(t => (MonoBehaviour)typeof(HudTests).GetMethod("Button", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(t).Invoke(null, new object[] { t.Name, null }))).ToArray();
 		var dontShow = Button<DontShow>("DontShow", Make("RatePanel"));
 		var later = Button<Later>("Later", Make("RatePanel2"));
 		var copyright = Make("Copyright").AddComponent<CopyrightPanel>();
 		var kept = Make("Kept");
 		Object.DontDestroyOnLoad(kept);
 		Engine.Frame(Dt);
-		Assert.All(new MonoBehaviour[] { setting, dontShow, later }.Concat(links.Take(4)), b => Assert.Equal(0.3f, b.GetComponent<UIButtonSound>().volume));
+		Assert.All(new MonoBehaviour[] { setting, dontShow, later, links[0] }.Concat(links.Skip(2)), b => Assert.Equal(0.3f, b.GetComponent<UIButtonSound>().volume));
 
 		foreach (var link in links) link.SendMessage("OnClick");
 		Assert.Equal(5, Application.openedURLs.Distinct().Count(u => u.StartsWith("https://")));
