@@ -49,12 +49,10 @@ namespace UnityEngine
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
 	}
 
-	public class Renderer : Component
+	public class MeshRenderer : Component
 	{
 		public bool enabled = true;
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class Collider : Component
 	{

@@ -3,7 +3,7 @@
 // nextResult (Finished unless a test sets another).
 namespace UnityEngine.Monetization
 {
-	public enum ShowResult { Finished, Skipped, Failed }
+	public enum ShowResult { Finished, Skipped }
 
 	public delegate void ShowAdFinishCallback(ShowResult finishState);
 
