@@ -702,10 +702,8 @@ public class Level : MonoBehaviour {
 				}else if (nowLevel >= 40 && nowLevel < 46){
 					generateNFloorEnemy(2);
 				}
-				if (nowLevel < 40){
-					noEnemyNow = true;
-					return;
-				}
+				noEnemyNow = true;
+				return;
 			}
 			
 			if (!isNighTwo && Time.time - beginTime > 35f && enemyNumFloorNow < 7){

@@ -51,12 +51,13 @@ public class LevelTests : World
 	[InlineData(1, 5, 5)]
 	[InlineData(1, 12, 7)]
 	[InlineData(2, 5, 7)]
+	[InlineData(2, 42, 26)]
 	[InlineData(3, 12, 6)]
 	[InlineData(4, 5, 0)]
 	public void WaveTimetableFollowsMapAndLevel(int map, int level, int enemies)
 	{
 		var s = Play(map, level);
-		Assert.Equal(enemies, PlayKilling(s, 40f));
+		Assert.Equal(enemies, PlayKilling(s, 50f));
 		Assert.Equal(map != 4, s.Shown("WinPanel") != null);
 		Assert.Equal(map == 1, GameObject.Find("Plane(Clone)") != null);
 	}
