@@ -5,6 +5,7 @@ public class BExit : MonoBehaviour
 {
     public GameObject exitPanel;
     TweenScale exitTweenScale;
+    bool isOpening;
 
 
     void Awake()
@@ -14,6 +15,7 @@ public class BExit : MonoBehaviour
 
     void Show()
     {
+        isOpening = false;
         exitPanel.SetActive(true);
         exitTweenScale.enabled = true;
     }
@@ -25,9 +27,12 @@ public class BExit : MonoBehaviour
 
     void OnClick()
     {
-        // Clicks are ignored while the panel is open, so no second ad request starts.
-        if (!exitPanel.activeSelf)
+        // Clicks are ignored while the panel opens or is open, so no second ad request starts.
+        if (!exitPanel.activeSelf && !isOpening)
+        {
+            isOpening = true;
             StartCoroutine(ShowExit());
+        }
     }
 
     IEnumerator ShowExit()

@@ -317,9 +317,9 @@ public class MyAds : MonoBehaviour
             }
             else
             {
-                // Each video is shown once first. After both are shown, ShowVideoAD1Value is the
+                // Each cached video is shown once first. After that, ShowVideoAD1Value is the
                 // chance of picking video 1, with the other video as fallback.
-                if (!hasShowVideoAD1 || !hasShowVideoAD2)
+                if ((!hasShowVideoAD1 && VideoAD1IsLoaded()) || (!hasShowVideoAD2 && VideoAD2IsLoaded()))
                 {
                     if (!hasShowVideoAD1 && VideoAD1IsLoaded())
                     {

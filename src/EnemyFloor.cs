@@ -94,9 +94,9 @@ public class EnemyFloor : MonoBehaviour {
 		mRotSpeed=120+nowLevel;
 		// Integer division, so the view angle rises by one degree every 3 levels.
 		viewAngle=20+nowLevel/3;
-		fullLife = 100+nowLevel;
-		// With aa 0.6 at level 2, hit points are (int)(102 * 0.6) = 61.
-		GetComponent<EnemyDamageReceiver> ().hitPoints = (int)(fullLife*aa);
+		fullLife = (int)((100+nowLevel)*aa);
+		// With aa 0.6 at level 2, hit points are (int)(102 * 0.6) = 61; the life bar starts full.
+		life = GetComponent<EnemyDamageReceiver> ().hitPoints = fullLife;
 
 		GetComponent<EnemyShoot> ().SetHitPercentage((int)((20f + nowLevel * 0.5f)*aa));
 

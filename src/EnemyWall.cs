@@ -68,8 +68,8 @@ public class EnemyWall : MonoBehaviour {
 		
 		GetComponent<EnemyShoot> ().SetDamage ((int)((6 + nowLevel * 0.2f)*aa));
 
-		fullLife = 100+ nowLevel;
-		GetComponent<EnemyDamageReceiver> ().hitPoints = (int)(fullLife*aa);
+		fullLife = (int)((100+ nowLevel)*aa);
+		life = GetComponent<EnemyDamageReceiver> ().hitPoints = fullLife;
 	}
 	
 	void Start () {

@@ -240,9 +240,6 @@ public class Level : MonoBehaviour {
 		
 		beginTime = Time.time;
 		
-		theTimeLabel.text = string.Empty + labelTime;
-		labelTime--;
-
 		levelLabel.text = "L" + nowLevel;
 		
 		theCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
@@ -270,6 +267,8 @@ public class Level : MonoBehaviour {
 		}else if (mapID == 4){
 		
 		}
+		theTimeLabel.text = string.Empty + labelTime;
+		labelTime--;
 		
 		//addLifeNum
 		addLifeNum = PlayerPrefs.GetInt("Medicalnum",0);
@@ -364,6 +363,12 @@ public class Level : MonoBehaviour {
 						PlayerPrefs.SetInt("scoreMapTwo"+nowLevel,scoreForTheLevel);
 						PlayerPrefs.SetInt("total2",PlayerPrefs.GetInt("total2",0)+scoreForTheLevel - oldMaxScore);
 					}
+				}else if (mapID == 3){
+					int oldMaxScore = PlayerPrefs.GetInt("scoreMapThree"+nowLevel,0);
+					if (oldMaxScore < scoreForTheLevel){
+						PlayerPrefs.SetInt("scoreMapThree"+nowLevel,scoreForTheLevel);
+						PlayerPrefs.SetInt("total3",PlayerPrefs.GetInt("total3",0)+scoreForTheLevel - oldMaxScore);
+					}
 				}
 			}
 			
@@ -442,9 +447,8 @@ public class Level : MonoBehaviour {
 	void ShowFailPanel(){
 		GameObject tempPanel = Instantiate(failPanel) as GameObject;
 		
-		// A time-out sets theTimeLeft to 0 or below. Deaths with time left keep the prefab's own
-		// title.
-		if (theTimeLeft <= 0){
+		// A time-out sets timeUp. Other deaths keep the prefab's own title.
+		if (timeUp){
 		  ((UILabel)tempPanel.transform.Find("Title").GetComponent("UILabel")).text = "Time Up";
 		}
 		

@@ -87,9 +87,14 @@ public class EnemyTests : World
 		var slots = (bool[])typeof(Level).GetField("hasAEnemy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s.level);
 		int walls = s.level.enemyNumWallNow;
 		Assert.Equal(walls, slots.Count(taken => taken));
-		wall.SendMessage("ApplyDamagePlayer", 500f);
+		s.level.guideOk = true;
+		wall.SendMessage("ApplyDamagePlayer", wall.GetComponent<EnemyDamageReceiver>().hitPoints);
 		Assert.Equal(walls - 1, s.level.enemyNumWallNow);
 		Assert.Equal(walls - 1, slots.Count(taken => taken));
+		// The life bar runs from full to empty over the enemy's hit points.
+		Assert.Equal(1f, s.level.enemyLifeBar.sliderValue);
+		Frames(0.2f);
+		Assert.Equal(0f, s.level.enemyLifeBar.sliderValue, 4);
 	}
 
 	[Theory]

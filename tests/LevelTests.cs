@@ -24,6 +24,7 @@ public class LevelTests : World
 		var s = Play(1, 1);
 		Assert.NotNull(s.Shown("Guide"));
 		string clock = s.level.theTimeLabel.text;
+		Assert.NotEqual("0", clock);
 		Frames(20f);
 		Assert.Empty(Enemies());
 		Assert.Equal(clock, s.level.theTimeLabel.text);
@@ -91,6 +92,7 @@ public class LevelTests : World
 		Assert.Contains(e.GetComponent<EnemyFloor>().hitSound, e.GetComponent<AudioSource>().played);
 		Assert.True(front.enabled);
 		float shown = bar.sliderValue;
+		Assert.Equal(1f, shown);
 		Frames(0.2f);
 		Assert.True(bar.sliderValue < shown);
 		Frames(0.4f);
@@ -140,26 +142,28 @@ public class LevelTests : World
 		Assert.Equal(300, PlayerPrefs.GetInt("money"));
 	}
 
-	[Fact]
-	public void WinUnlocksSavesCountsSecondsAndShowsThePanel()
+	[Theory]
+	[InlineData(1, "score", "total1")]
+	[InlineData(3, "scoreMapThree", "total3")]
+	public void WinUnlocksSavesCountsSecondsAndShowsThePanel(int map, string best, string total)
 	{
-		PlayerPrefs.SetInt("blockIDMap1", 2);
-		var s = Play(1, 2);
+		PlayerPrefs.SetInt("blockIDMap" + map, 2);
+		var s = Play(map, 2);
 		Frames(0.1f);
 		string printed = Output(() =>
 		{
 			foreach (var e in Enemies()) e.SendMessage("ApplyDamagePlayer", 500f);
 			Frames(0.4f);
 		});
-		Assert.Equal(3, PlayerPrefs.GetInt("blockIDMap1"));
+		Assert.Equal(3, PlayerPrefs.GetInt("blockIDMap" + map));
 		Assert.Contains("shown:", printed);
 		Assert.Contains(s.level.winSound, s.level.GetComponent<AudioSource>().played);
 		Assert.Null(s.Shown("WinPanel"));
 		Frames(0.2f);
 		Assert.NotNull(s.Shown("WinPanel"));
 		int left = s.level.secondsLeft;
-		Assert.Equal(400 + left * 10 + 100 * 5, PlayerPrefs.GetInt("score2"));
-		Assert.Equal(PlayerPrefs.GetInt("score2"), PlayerPrefs.GetInt("total1"));
+		Assert.Equal(400 + left * 10 + 100 * 5, PlayerPrefs.GetInt(best + 2));
+		Assert.Equal(PlayerPrefs.GetInt(best + 2), PlayerPrefs.GetInt(total));
 		while (s.level.theTimeLabel.text != "0") Engine.Frame(Dt);
 		Frames(0.1f);
 		Assert.Equal((400 + (left + 1) * 10).ToString(), Level.theScoreLabel.text);
@@ -190,6 +194,13 @@ public class LevelTests : World
 		Assert.Single(s.level.GetComponent<AudioSource>().played, c => c == s.level.failSound);
 		Assert.Null(s.Shown("FailPanel"));
 		Frames(0.2f);
+		Assert.Equal("Mission Failed", s.Shown("FailPanel").transform.Find("Title").GetComponent<UILabel>().text);
+
+		// Map 4 runs no clock, so its deaths are no time-out either.
+		Engine.Reset();
+		s = Play(4, 3);
+		s.player.GetComponent<PlayerHealth>().ApplyDamage(100f);
+		Frames(0.6f);
 		Assert.Equal("Mission Failed", s.Shown("FailPanel").transform.Find("Title").GetComponent<UILabel>().text);
 	}
 
