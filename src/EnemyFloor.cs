@@ -401,7 +401,7 @@ public class EnemyFloor : MonoBehaviour {
 	void Hit(float cut){
 		GetComponent<AudioSource>().PlayOneShot(hitSound);
 		// The bar gets the health fraction before this hit and the size of the hit as a fraction.
-		Level.theLevel.SetEnemyLifeBar(life*1f/fullLife,cut/fullLife,theLifeBarPosTransform);
+		Level.theLevel.SetEnemyLifeBar(life/fullLife,cut/fullLife,theLifeBarPosTransform);
 		life -= cut;
 		if (life < 0) {
 			life=0;

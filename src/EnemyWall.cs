@@ -245,7 +245,7 @@ public class EnemyWall : MonoBehaviour {
 
 	void Hit(float cut){
 		GetComponent<AudioSource>().PlayOneShot(hitSound);
-		Level.theLevel.SetEnemyLifeBar(life*1f/fullLife,cut/fullLife,theLifeBarPosTransform);
+		Level.theLevel.SetEnemyLifeBar(life/fullLife,cut/fullLife,theLifeBarPosTransform);
 		life -= cut;
 	}
 	

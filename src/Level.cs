@@ -203,7 +203,7 @@ public class Level : MonoBehaviour {
 		// until the guide sets it, which holds back all spawning.
 		if (nowLevel == 1 && PlayerPrefs.GetInt("showGuide", 1) == 1){
 			guideOk = false;
-			GameObject tempGuide = Instantiate(guide) as GameObject;
+			GameObject tempGuide = Instantiate(guide);
 			tempGuide.transform.parent = GameObject.Find("Panel").transform;
 			tempGuide.transform.localPosition = new Vector3(0f,0f,0f);
 			tempGuide.transform.localScale = new Vector3(1f,1f,1f);
@@ -249,7 +249,7 @@ public class Level : MonoBehaviour {
 		screenWidthR = 800f / Screen.width;
 		screenHeightR = 480f / Screen.height;
 	
-		((UISprite)enemyLifeBar.transform.Find("Foreground").GetComponent("UISprite")).enabled = false;
+		enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
 		
 		theScoreLabel = GameObject.Find("Score").GetComponent<UILabel>();
 		
@@ -426,8 +426,8 @@ public class Level : MonoBehaviour {
 			if ( showOldTime > 0.5f){
 				{
 					isShow = false;
-					((UISprite)enemyLifeBar.transform.Find("Background").GetComponent("UISprite")).enabled = false;
-					((UISprite)enemyLifeBar.transform.Find("Foreground").GetComponent("UISprite")).enabled = false;
+					enemyLifeBar.transform.Find("Background").GetComponent<UISprite>().enabled = false;
+					enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
 				}
 			}
 		}
@@ -438,18 +438,18 @@ public class Level : MonoBehaviour {
 	}
 	
 	void ShowWinPanel(){
-		GameObject tempPanel = Instantiate(winPanel) as GameObject;
+		GameObject tempPanel = Instantiate(winPanel);
 		tempPanel.transform.parent = GameObject.Find("Panel").transform;
 		tempPanel.transform.localPosition = Vector3.zero;
 		tempPanel.transform.localScale = new Vector3(1f,1f,1f);
 	}
 	
 	void ShowFailPanel(){
-		GameObject tempPanel = Instantiate(failPanel) as GameObject;
+		GameObject tempPanel = Instantiate(failPanel);
 		
 		// A time-out sets timeUp. Other deaths keep the prefab's own title.
 		if (timeUp){
-		  ((UILabel)tempPanel.transform.Find("Title").GetComponent("UILabel")).text = "Time Up";
+		  tempPanel.transform.Find("Title").GetComponent<UILabel>().text = "Time Up";
 		}
 		
 		tempPanel.transform.parent = GameObject.Find("Panel").transform;
@@ -458,7 +458,7 @@ public class Level : MonoBehaviour {
 	}
 	
 	void ShowWaittingWinLabel(){
-		GameObject tempLabel = Instantiate(waittingLabel) as GameObject;
+		GameObject tempLabel = Instantiate(waittingLabel);
 		tempLabel.gameObject.GetComponent<UILabel>().text = "Waitting Game Win !";
 		tempLabel.transform.parent = GameObject.Find("Panel").transform;
 		tempLabel.transform.localPosition = new Vector3(0f,71f,0f);
@@ -466,7 +466,7 @@ public class Level : MonoBehaviour {
 	}
 	
 	void ShowWaittingFailLabel(){
-		GameObject tempLabel = Instantiate(waittingLabel) as GameObject;
+		GameObject tempLabel = Instantiate(waittingLabel);
 		tempLabel.gameObject.GetComponent<UILabel>().text = "Waitting Game Fail !";
 		tempLabel.transform.parent = GameObject.Find("Panel").transform;
 		tempLabel.transform.localPosition = new Vector3(0f,71f,0f);
@@ -490,7 +490,7 @@ public class Level : MonoBehaviour {
 				// The opening wave always places four floor enemies, so at least four floor spawn
 				// points are needed.
 				generateNFloorEnemy(4);
-				((UISprite)enemyLifeBar.transform.Find("Foreground").GetComponent("UISprite")).enabled = false;
+				enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
 				if (nowLevel < 3){
 					noEnemyNow = true;
 					return;
@@ -601,7 +601,7 @@ public class Level : MonoBehaviour {
 			if (!isFirstTwo){
 				isFirstTwo = true;
 				generateNFloorEnemy(4);
-				((UISprite)enemyLifeBar.transform.Find("Foreground").GetComponent("UISprite")).enabled = false;
+				enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
 				if (nowLevel < 3){
 					noEnemyNow = true;
 					return;
@@ -724,7 +724,7 @@ public class Level : MonoBehaviour {
 			if (!isFirstTwo){
 				isFirstTwo = true;
 				generateNFloorEnemy(4);
-				((UISprite)enemyLifeBar.transform.Find("Foreground").GetComponent("UISprite")).enabled = false;
+				enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
 				if (nowLevel < 3){
 					noEnemyNow = true;
 					return;
@@ -800,7 +800,7 @@ public class Level : MonoBehaviour {
 		if (mapID == 4){
 			if (!isFirstTwo){
 				isFirstTwo = true;
-				((UISprite)enemyLifeBar.transform.Find("Foreground").GetComponent("UISprite")).enabled = false;
+				enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
 			}
 		}
 		
@@ -834,7 +834,7 @@ public class Level : MonoBehaviour {
 		// The enemy is lowered 0.6 units below the spawn marker.
 		GameObject tempObj = Instantiate(enemyWall[Random.Range(0,enemyWallNum)],
 		                                 EnemyBornPosesWall[emptyID[randomID]].position - new Vector3(0,0.6f,0),
-		                                 Quaternion.identity) as GameObject;
+		                                 Quaternion.identity);
 		
 		
 		tempObj.GetComponent<EnemyWall>().SetPos(emptyID[randomID]);
@@ -935,7 +935,7 @@ public class Level : MonoBehaviour {
 		
 		GetComponent<AudioSource>().volume = MyDefine.volumn;
 		GetComponent<AudioSource>().PlayOneShot(winSound);	
-		GameObject tempObj = Instantiate(buyPanel) as GameObject;
+		GameObject tempObj = Instantiate(buyPanel);
 		tempObj.transform.parent = GameObject.Find("Panel").transform;
 		tempObj.transform.localPosition = new Vector3(0,-41,-20);
 		tempObj.transform.localScale = new Vector3(1f,1f,1f);
@@ -980,7 +980,7 @@ public class Level : MonoBehaviour {
 		}else{
 			lifeLeft = 100;
 		}
-		theSlider.sliderValue = lifeLeft/(float)100;
+		theSlider.sliderValue = lifeLeft/100f;
 	}
 	
 	public UILabel addLifeNumLabel;
@@ -1008,7 +1008,7 @@ public class Level : MonoBehaviour {
 		}else{
 			lifeLeft = 100;
 		}
-		theSlider.sliderValue = lifeLeft/(float)100;
+		theSlider.sliderValue = lifeLeft/100f;
 		GameObject.FindGameObjectWithTag("Player").SendMessage("SetHealth",lifeLeft, SendMessageOptions.DontRequireReceiver);
 	}
 	
@@ -1017,8 +1017,8 @@ public class Level : MonoBehaviour {
 	/// after, which shows the drop.
 	/// </summary>
 	public void SetEnemyLifeBar(float oldLife,float deltaLife,Transform theEnemy){
-		((UISprite)enemyLifeBar.transform.Find("Background").GetComponent("UISprite")).enabled = true;
-		((UISprite)enemyLifeBar.transform.Find("Foreground").GetComponent("UISprite")).enabled = true;
+		enemyLifeBar.transform.Find("Background").GetComponent<UISprite>().enabled = true;
+		enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = true;
 		
 		pos = theEnemy.position;
 		labelPosNGUI = theCamera.WorldToScreenPoint(pos);

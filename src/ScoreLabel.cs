@@ -14,7 +14,7 @@ public class ScoreLabel : MonoBehaviour {
 	}
 	
 	public void Show(Vector3 pos, string name){
-		GameObject tempLabel = Instantiate(coinLabel) as GameObject;
+		GameObject tempLabel = Instantiate(coinLabel);
 		tempLabel.name = name;
 		tempLabel.transform.parent = GameObject.Find("Panel").transform;
 		

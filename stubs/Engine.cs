@@ -86,9 +86,6 @@ namespace UnityEngine
 			return default;
 		}
 
-		/// <summary>Finds a component by its type's name.</summary>
-		public Component GetComponent(string type) => components.Find(c => c.GetType().Name == type);
-
 		public T AddComponent<T>() where T : Component, new()
 		{
 			var c = new T { owner = this };
@@ -127,8 +124,6 @@ namespace UnityEngine
 		public Transform transform => owner.transform;
 
 		public T GetComponent<T>() => owner.GetComponent<T>();
-
-		public Component GetComponent(string type) => owner.GetComponent(type);
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => owner.SendMessage(methodName, value, options);
 	}
