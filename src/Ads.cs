@@ -248,9 +248,7 @@ public class Ads : MonoBehaviour
             }
             else if (HasUnityRewardedAD())
             {
-                {
-                    ShowUnityRewardedAD();
-                }
+                ShowUnityRewardedAD();
             }
         }
     }
@@ -262,8 +260,7 @@ public class Ads : MonoBehaviour
     {
         if (Monetization.IsReady(UnityDefaultID))
         {
-            ShowAdPlacementContent ad = null;
-            ad = Monetization.GetPlacementContent(UnityDefaultID) as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(UnityDefaultID) as ShowAdPlacementContent;
 
             if (ad != null)
             {
@@ -280,8 +277,7 @@ public class Ads : MonoBehaviour
     {
         if (Monetization.IsReady(UnityDefaultID))
         {
-            ShowAdPlacementContent ad = null;
-            ad = Monetization.GetPlacementContent(UnityDefaultID) as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(UnityDefaultID) as ShowAdPlacementContent;
 
             if (ad != null)
             {
@@ -298,8 +294,7 @@ public class Ads : MonoBehaviour
     {
         if (Monetization.IsReady(UnityDefaultRewardedID))
         {
-            ShowAdPlacementContent ad = null;
-            ad = Monetization.GetPlacementContent(UnityDefaultRewardedID) as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(UnityDefaultRewardedID) as ShowAdPlacementContent;
 
             if (ad != null)
             {

@@ -325,22 +325,20 @@ public class Level : MonoBehaviour {
 				saveTheLevelScore = true;
 				// The end bonus is worked out once. Example: a score of 500 with 30 seconds and 80
 				// life left gives 500 + 300 + 400 = 1200.
-				int scoreForTheLevel = scoreInThisLevel + labelTime * 10 + lifeLeft * 5;
+				int scoreForTheLevel = scoreInThisLevel + labelTime * scorePerSecond + lifeLeft * 5;
 				secondsLeft = labelTime;
+				GoogleMobileAdsDemoScript.myAdPlacement = GoogleMobileAdsDemoScript.AdPlacement.GameOver;
+				// Ad priority: Unity video when allowed and loaded, then the game-over
+				// interstitial, then any other interstitial. At most one is shown.
+				if (GoogleMobileAdsDemoScript.instance.ShouldShowVideoAd() && 
+				    GoogleMobileAdsDemoScript.instance.GameOver_ShouldShowUnityAds && 
+				    GoogleMobileAdsDemoScript.instance.hasUnityVideo())
 				{
-					GoogleMobileAdsDemoScript.myAdPlacement = GoogleMobileAdsDemoScript.AdPlacement.GameOver;
-					// Ad priority: Unity video when allowed and loaded, then the game-over
-					// interstitial, then any other interstitial. At most one is shown.
-					if (GoogleMobileAdsDemoScript.instance.ShouldShowVideoAd() && 
-					    GoogleMobileAdsDemoScript.instance.GameOver_ShouldShowUnityAds && 
-					    GoogleMobileAdsDemoScript.instance.hasUnityVideo())
-					{
-						GoogleMobileAdsDemoScript.instance.ShowUnityVideo();
-					}else if(GoogleMobileAdsDemoScript.instance.hasGameOverInterstitial()){
-						GoogleMobileAdsDemoScript.instance.ShowGameOverInterstitial();
-					}else if(GoogleMobileAdsDemoScript.instance.hasOtherInterstitial()){
-						GoogleMobileAdsDemoScript.instance.ShowOtherInterstitial();
-					}
+					GoogleMobileAdsDemoScript.instance.ShowUnityVideo();
+				}else if(GoogleMobileAdsDemoScript.instance.hasGameOverInterstitial()){
+					GoogleMobileAdsDemoScript.instance.ShowGameOverInterstitial();
+				}else if(GoogleMobileAdsDemoScript.instance.hasOtherInterstitial()){
+					GoogleMobileAdsDemoScript.instance.ShowOtherInterstitial();
 				}
 				
 				// The delay lets the ad call and the win sound start before the panel covers the
@@ -393,7 +391,7 @@ public class Level : MonoBehaviour {
 				// The label only changes when the float timer drops below the shown whole second,
 				// so it updates once per second.
 				if (theTimeLeft < labelTime){
-					theTimeLabel.text = string.Empty+labelTime--;;
+					theTimeLabel.text = string.Empty+labelTime--;
 				}
 				
 				// Running out of time is handled as a kill. The 1000 damage goes through
@@ -419,16 +417,12 @@ public class Level : MonoBehaviour {
 			labelPosNGUI.y = -240 + labelPosNGUI.y * screenHeightR;
 			enemyLifeBar.transform.localPosition = labelPosNGUI;
 			if ( showOldTime > 0.1f){
-				{
-					enemyLifeBar.sliderValue = newLife;
-				}
+				enemyLifeBar.sliderValue = newLife;
 			}
 			if ( showOldTime > 0.5f){
-				{
-					isShow = false;
-					enemyLifeBar.transform.Find("Background").GetComponent<UISprite>().enabled = false;
-					enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
-				}
+				isShow = false;
+				enemyLifeBar.transform.Find("Background").GetComponent<UISprite>().enabled = false;
+				enemyLifeBar.transform.Find("Foreground").GetComponent<UISprite>().enabled = false;
 			}
 		}
 		
@@ -1053,18 +1047,16 @@ public class Level : MonoBehaviour {
 		isGameOver = true;
 		
 		
+		GoogleMobileAdsDemoScript.myAdPlacement = GoogleMobileAdsDemoScript.AdPlacement.GameOver;
+		if (GoogleMobileAdsDemoScript.instance.ShouldShowVideoAd() && 
+		    GoogleMobileAdsDemoScript.instance.GameOver_ShouldShowUnityAds && 
+		    GoogleMobileAdsDemoScript.instance.hasUnityVideo())
 		{
-			GoogleMobileAdsDemoScript.myAdPlacement = GoogleMobileAdsDemoScript.AdPlacement.GameOver;
-			if (GoogleMobileAdsDemoScript.instance.ShouldShowVideoAd() && 
-			    GoogleMobileAdsDemoScript.instance.GameOver_ShouldShowUnityAds && 
-			    GoogleMobileAdsDemoScript.instance.hasUnityVideo())
-			{
-				GoogleMobileAdsDemoScript.instance.ShowUnityVideo();
-			}else if(GoogleMobileAdsDemoScript.instance.hasGameOverInterstitial()){
-				GoogleMobileAdsDemoScript.instance.ShowGameOverInterstitial();
-			}else if(GoogleMobileAdsDemoScript.instance.hasOtherInterstitial()){
-				GoogleMobileAdsDemoScript.instance.ShowOtherInterstitial();
-			}
+			GoogleMobileAdsDemoScript.instance.ShowUnityVideo();
+		}else if(GoogleMobileAdsDemoScript.instance.hasGameOverInterstitial()){
+			GoogleMobileAdsDemoScript.instance.ShowGameOverInterstitial();
+		}else if(GoogleMobileAdsDemoScript.instance.hasOtherInterstitial()){
+			GoogleMobileAdsDemoScript.instance.ShowOtherInterstitial();
 		}
 		
 		
