@@ -28,18 +28,18 @@ public class Arctic : MonoBehaviour {
 
 		mTransform = gameObject.transform;
 		// Random.Range with ints excludes the upper bound, so 0..5 picks any of the six markers.
-		int temp = Random.Range (0, 6);
-		theStartPos = positions [temp];
+		int startID = Random.Range (0, 6);
+		theStartPos = positions [startID];
 		mTransform.position = theStartPos;
-		int temp1;
+		int endID;
 		// Indices 0-2 are right-side markers and 3-5 left-side, so the end point is always taken
 		// from the opposite side.
-		if (temp < 3) {
-			temp1 = Random.Range (3, 6);
+		if (startID < 3) {
+			endID = Random.Range (3, 6);
 		} else {
-			temp1 = Random.Range (0, 3);
+			endID = Random.Range (0, 3);
 		}
-		theOtherPos = positions [temp1];
+		theOtherPos = positions [endID];
 		direction = Vector3.Normalize (theOtherPos - theStartPos);
 		mTransform.forward = direction;
 		Debug.Log ("direction"+direction);

@@ -18,14 +18,14 @@ public class Barrel : MonoBehaviour {
 		gameObject.GetComponent<AudioSource>().PlayOneShot(theClip);
 		GameObject[] enemy=GameObject.FindGameObjectsWithTag("AEnemy");
 		for(int j=0;j<enemy.Length;j++){
-			float dis1=Vector3.Distance(gameObject.transform.position,enemy[j].transform.position);
+			float distance=Vector3.Distance(gameObject.transform.position,enemy[j].transform.position);
 			// Bands are checked nearest first: under 3 takes 140, under 5 takes 80, under 8 takes
 			// 50, and 8 or more takes nothing.
-			if(dis1<3){
+			if(distance<3){
 				enemy[j].gameObject.BroadcastMessage("ApplyDamagePlayer",140f,SendMessageOptions.DontRequireReceiver);
-			}else if(dis1<5){
+			}else if(distance<5){
 				enemy[j].gameObject.BroadcastMessage("ApplyDamagePlayer",80f,SendMessageOptions.DontRequireReceiver);
-			}else if(dis1<8){
+			}else if(distance<8){
 				enemy[j].gameObject.BroadcastMessage("ApplyDamagePlayer",50f,SendMessageOptions.DontRequireReceiver);
 			}
 		}

@@ -19,18 +19,18 @@ public class Bomb : MonoBehaviour {
 		gameObject.GetComponent<BoxCollider>().enabled=false;
 		Debug.Log ("bomb hit thing");
 		gameObject.GetComponent<AudioSource>().PlayOneShot(theClip);
-		Vector3 temp = other.contacts[0].point;
-		Instantiate (explosion, temp, Quaternion.identity);
+		Vector3 hitPoint = other.contacts[0].point;
+		Instantiate (explosion, hitPoint, Quaternion.identity);
 		GameObject[] enemy=GameObject.FindGameObjectsWithTag("AEnemy");
 		for(int j=0;j<enemy.Length;j++){
-			float dis1=Vector3.Distance(temp,enemy[j].transform.position);
+			float distance=Vector3.Distance(hitPoint,enemy[j].transform.position);
 			// Enemies within 3 units of the contact point take 140 damage; the player within 4
 			// units takes 1000.
-			if(dis1<hitDistance){
+			if(distance<hitDistance){
 				enemy[j].gameObject.BroadcastMessage("ApplyDamagePlayer",140f,SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		if (Vector3.Distance (temp, GameObject.FindGameObjectWithTag ("Player").transform.position) < 4) {
+		if (Vector3.Distance (hitPoint, GameObject.FindGameObjectWithTag ("Player").transform.position) < 4) {
 			GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerHealth>().ApplyDamage(1000f);
 		}
 		Destroy (gameObject, 0.5f);

@@ -69,38 +69,39 @@ public class EnemyFloor : MonoBehaviour {
 	/// other terms use nowLevel.
 	/// </summary>
 	public void SetEnemy(int wave){
-		float aa=1;
+		float multiplier=1;
 		if (wave < 4) {
-			aa = 0.6f;
+			multiplier = 0.6f;
 		} else if (wave < 11) {
-			aa = 0.7f;
+			multiplier = 0.7f;
 		} else if (wave < 21) {
-			aa = 0.8f;
+			multiplier = 0.8f;
 		} else if (wave < 31) {
-			aa = 1f;
+			multiplier = 1f;
 		} else if (wave < 41) {
-			aa = 1.1f;
+			multiplier = 1.1f;
 		} else {
-			aa = 1.3f;
+			multiplier = 1.3f;
 		}
 
 
 		crouchTimeMax = 8.5f-0.06f*nowLevel;
 		standTimeMax = 9f-0.06f*nowLevel;
 		
-		// (2 - aa) shortens the fire interval as aa grows: at level 30 with aa 1 it is (1.6 - 0.3)
-		// * 1 = 1.3 s.
-		oneShootTime = (1.6f-0.01f*nowLevel)*(2-aa);
+		// (2 - multiplier) shortens the fire interval as the multiplier grows: at level 30 with
+		// multiplier 1 it is (1.6 - 0.3) * 1 = 1.3 s.
+		oneShootTime = (1.6f-0.01f*nowLevel)*(2-multiplier);
 		mRotSpeed=120+nowLevel;
 		// Integer division, so the view angle rises by one degree every 3 levels.
 		viewAngle=20+nowLevel/3;
-		fullLife = (int)((100+nowLevel)*aa);
-		// With aa 0.6 at level 2, hit points are (int)(102 * 0.6) = 61; the life bar starts full.
+		fullLife = (int)((100+nowLevel)*multiplier);
+		// With multiplier 0.6 at level 2, hit points are (int)(102 * 0.6) = 61; the life bar starts
+		// full.
 		life = GetComponent<EnemyDamageReceiver> ().hitPoints = fullLife;
 
-		GetComponent<EnemyShoot> ().SetHitPercentage((int)((20f + nowLevel * 0.5f)*aa));
+		GetComponent<EnemyShoot> ().SetHitPercentage((int)((20f + nowLevel * 0.5f)*multiplier));
 
-		GetComponent<EnemyShoot> ().SetDamage((int)((6 + nowLevel * 0.2f)*aa));
+		GetComponent<EnemyShoot> ().SetDamage((int)((6 + nowLevel * 0.2f)*multiplier));
 
 	}
 
@@ -345,10 +346,10 @@ public class EnemyFloor : MonoBehaviour {
 	private void RotateTo() {
 		Vector3 oldEulerAngles = mTransform.eulerAngles;
 		mTransform.LookAt (thePlayerTransform);
-		float temp1 = mTransform.eulerAngles.y;
+		float lookY = mTransform.eulerAngles.y;
 		float maxAngle = mRotSpeed * Time.deltaTime;
-		float aa2 = Mathf.MoveTowardsAngle(oldEulerAngles.y, temp1, maxAngle);
-		mTransform.eulerAngles=new Vector3(0,aa2,0);
+		float turnedY = Mathf.MoveTowardsAngle(oldEulerAngles.y, lookY, maxAngle);
+		mTransform.eulerAngles=new Vector3(0,turnedY,0);
 	}
 	
 	/// <summary>
@@ -357,20 +358,20 @@ public class EnemyFloor : MonoBehaviour {
 	/// </summary>
 	bool CanSeeTarget(){
 		
-		bool temp=false;
+		bool canSee=false;
 		
-		Vector2 temp1=new Vector2(theTarget1Transfrom.position.x-theFirePositionTransform.position.x,theTarget1Transfrom.position.z-theFirePositionTransform.position.z);
-		Vector2 aa=new Vector2(theFirePositionTransform.forward.x,theFirePositionTransform.forward.z);
-		float aa1=Vector2.Angle(temp1,aa);
+		Vector2 toTarget=new Vector2(theTarget1Transfrom.position.x-theFirePositionTransform.position.x,theTarget1Transfrom.position.z-theFirePositionTransform.position.z);
+		Vector2 forward=new Vector2(theFirePositionTransform.forward.x,theFirePositionTransform.forward.z);
+		float angle=Vector2.Angle(toTarget,forward);
 		
-		if (Mathf.Abs (aa1) < viewAngle/2) {
+		if (Mathf.Abs (angle) < viewAngle/2) {
 			
 			if (! Physics.Linecast (mTransform.position, thePlayerTransform.position, blocksVision)) {
-				temp = true;
+				canSee = true;
 			}
 		}
 		
-		return temp;
+		return canSee;
 	}
 	
 	/// <summary>

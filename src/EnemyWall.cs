@@ -47,28 +47,28 @@ public class EnemyWall : MonoBehaviour {
 	}
 
 	public void SetEnemy(int wave){
-		float aa=1;
+		float multiplier=1;
 		if (wave < 4) {
-			aa = 0.6f;
+			multiplier = 0.6f;
 		} else if (wave < 11) {
-			aa = 0.7f;
+			multiplier = 0.7f;
 		} else if (wave < 21) {
-			aa = 0.8f;
+			multiplier = 0.8f;
 		} else if (wave < 31) {
-			aa = 1f;
+			multiplier = 1f;
 		} else if (wave < 41) {
-			aa = 1.1f;
+			multiplier = 1.1f;
 		} else {
-			aa = 1.3f;
+			multiplier = 1.3f;
 		}
-		// A longer base interval than the floor enemy; at level 30 with aa 1 it is 2.2 s.
-		oneShootTime = (2.5f-0.01f*nowLevel)*(2-aa);
+		// A longer base interval than the floor enemy; at level 30 with multiplier 1 it is 2.2 s.
+		oneShootTime = (2.5f-0.01f*nowLevel)*(2-multiplier);
 		
-		GetComponent<EnemyShoot> ().SetHitPercentage ((int)((20f + nowLevel * 0.5f)*aa));
+		GetComponent<EnemyShoot> ().SetHitPercentage ((int)((20f + nowLevel * 0.5f)*multiplier));
 		
-		GetComponent<EnemyShoot> ().SetDamage ((int)((6 + nowLevel * 0.2f)*aa));
+		GetComponent<EnemyShoot> ().SetDamage ((int)((6 + nowLevel * 0.2f)*multiplier));
 
-		fullLife = (int)((100+ nowLevel)*aa);
+		fullLife = (int)((100+ nowLevel)*multiplier);
 		life = GetComponent<EnemyDamageReceiver> ().hitPoints = fullLife;
 	}
 	
@@ -197,26 +197,22 @@ public class EnemyWall : MonoBehaviour {
 	
 	private void RotateTo() {
 		mTransform.LookAt (thePlayerTransform);
-		float temp1 = mTransform.eulerAngles.y;
-		mTransform.eulerAngles=new Vector3(0,temp1,0);
+		float lookY = mTransform.eulerAngles.y;
+		mTransform.eulerAngles=new Vector3(0,lookY,0);
 	}
 	
 	/// <summary>
-	/// Only the line of sight is checked; the angle is computed but does not gate the result.
+	/// Only the line of sight is checked, not the view angle.
 	/// </summary>
 	bool CanSeeTarget(){
 		
-		bool temp=false;
+		bool canSee=false;
 		
-		Vector2 temp1=new Vector2(theTarget1Transfrom.position.x-theFirePositionTransform.position.x,theTarget1Transfrom.position.z-theFirePositionTransform.position.z);
-		Vector2 aa=new Vector2(theFirePositionTransform.forward.x,theFirePositionTransform.forward.z);
-		float aa1=Vector2.Angle(temp1,aa);
-			
-			if (! Physics.Linecast (mTransform.position, thePlayerTransform.position, blocksVision)) {
-				temp = true;
-			}
+		if (! Physics.Linecast (mTransform.position, thePlayerTransform.position, blocksVision)) {
+			canSee = true;
+		}
 		
-		return temp;
+		return canSee;
 	}
 	
 	public void ShootTrue(){
